@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace LansaTia
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            // Runs the message loop on this STA thread until MainForm closes.
+            Application.Run(new MainForm());
+        }
+    }
+}
