@@ -166,17 +166,20 @@ namespace LansaTia
         #region Local Search
         /// <summary>
         /// Builds new Grupa objects so swaps on the copy leave this problem's groups alone. Student
-        /// objects are shared, and ResultValue is copied rather than recalculated.
+        /// objects are shared, and ResultValue is copied rather than recalculated. Each new group's
+        /// Result is calculated, since MinMax swaps take the maximum over every group's Result.
         /// </summary>
         internal Problem CreateCopy()
         {
-            return new Problem(this.Type)
+            Problem copy = new Problem(this.Type)
                         {
                             Grupe = Grupe.Select(t => new Grupa(t.S1, t.S2, t.S3, t.S4, MaxPretest)).ToList(),
                             ResultValue = ResultValue,
                             Studenti = this.Studenti.ToList(),
                             MaxPretest = MaxPretest
                         };
+            copy.Grupe.ForEach(t => t.CalculateResultValue());
+            return copy;
         }
 
         /// <summary>
