@@ -224,13 +224,15 @@ namespace LansaTia
         }
 
         /// <summary>
-        /// Only reports without a UserState update the label. ProgressPercentage counts
-        /// non-improving rounds from 0, hence the +1.
+        /// A report with a UserState carries the phase and best cost for labelProgres; one without
+        /// updates labelIteration. ProgressPercentage counts non-improving rounds from 0, hence the +1.
         /// </summary>
         private void bw_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
             if (e.UserState == null)
                 labelIteration.Text = "Iterations without improvement: " + (e.ProgressPercentage + 1);
+            else
+                labelProgres.Text = e.UserState.ToString();
         }
 
         /// <summary>
