@@ -189,8 +189,8 @@ namespace LansaTia
         }
 
         /// <summary>
-        /// Runs on the UI thread after the worker ends. If the save dialog is cancelled, the
-        /// computed grouping is discarded.
+        /// Runs on the UI thread after the worker ends. If the worker failed, its error is shown and
+        /// nothing is saved. If the save dialog is cancelled, the computed grouping is discarded.
         /// </summary>
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -198,6 +198,11 @@ namespace LansaTia
             labelProgres.Text = "";
             labelIteration.Text = "";
             SetAllInputsEnabled(true);
+            if (e.Error != null)
+            {
+                MessageBox.Show("Problem occurred during division: " + e.Error.Message);
+                return;
+            }
 
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.Filter = "MS Excel | *.xlsx";
