@@ -45,7 +45,7 @@ namespace LansaTia
             OpenFileDialog dialog = new OpenFileDialog();
             dialog.CheckFileExists = true;
             dialog.CheckPathExists = true;
-            dialog.DefaultExt = "*.xslx";
+            dialog.DefaultExt = "xlsx";
             dialog.Filter = "Excel dokument | *.xlsx";
             dialog.Multiselect = false;
 
@@ -84,6 +84,8 @@ namespace LansaTia
                     MessageBox.Show("Problem occurred during reading file. If the file is opened in another program, it have to be closed.");
                     return false;
                 }
+                // Disposed on every return below; the students keep copies of the cell texts.
+                using (excel)
                 if (excel.Workbook.Worksheets.Count == 0)
                 {
                     MessageBox.Show("Excel file doesn't contain any sheet.");
