@@ -68,7 +68,7 @@ namespace LansaTia
         private double RacunajSocijalnoPonasanje()
         {
             // Sum of all six pairwise differences within the group.
-            double value = Math.Abs(S1.SocijalnaOsobina - S2.SocijalnaOsobina) +
+            return Math.Abs(S1.SocijalnaOsobina - S2.SocijalnaOsobina) +
                 Math.Abs(S1.SocijalnaOsobina - S3.SocijalnaOsobina) +
                 Math.Abs(S1.SocijalnaOsobina - S4.SocijalnaOsobina) +
 
@@ -76,8 +76,6 @@ namespace LansaTia
                 Math.Abs(S2.SocijalnaOsobina - S4.SocijalnaOsobina) +
 
                 Math.Abs(S3.SocijalnaOsobina - S4.SocijalnaOsobina);
-
-            return value;
         }
 
         private double RacunajPretest()
@@ -92,8 +90,7 @@ namespace LansaTia
             // For marks 2, 3, 4, 5 with maxPretest 5: avg 3.5, 10 * (0.5 + 0.5 - 5 + 2 + 5) = 30.
             // A wider spread lowers the value. If all marks lie within 0..maxPretest, it is never
             // negative.
-            double value = 10 * (Math.Abs(avg - pretestOcene[1]) + Math.Abs(avg - pretestOcene[2]) - max + min + maxPretest);
-            return value;
+            return 10 * (Math.Abs(avg - pretestOcene[1]) + Math.Abs(avg - pretestOcene[2]) - max + min + maxPretest);
         }
 
         private double RacunajZelje()
@@ -145,18 +142,18 @@ namespace LansaTia
             double pretest = RacunajPretest();
             double socijalnoP = RacunajSocijalnoPonasanje();
 
-            ew.Cells[row, 1].Value = "Interpersonal relations".ToString();
+            ew.Cells[row, 1].Value = "Interpersonal relations";
             ew.Cells[row, 2].Value = zelje;
 
-            ew.Cells[row, 3].Value = "Heterogeneity ".ToString();
+            ew.Cells[row, 3].Value = "Heterogeneity ";
             ew.Cells[row, 4].Value = pretest;
 
-            ew.Cells[row, 5].Value = "Prosocial behaviour/openness skill".ToString();
+            ew.Cells[row, 5].Value = "Prosocial behaviour/openness skill";
             ew.Cells[row, 6].Value = socijalnoP;
 
             row++;
 
-            ew.Cells[row, 1].Value = "Total".ToString();
+            ew.Cells[row, 1].Value = "Total";
             ew.Cells[row, 2].Value = (zelje + pretest + socijalnoP);
 
             row++;
