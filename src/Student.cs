@@ -23,13 +23,13 @@ namespace LansaTia
         public double PretestOcena { get => pretestOcena; set => pretestOcena = value; }
         public double SocijalnaOsobina { get => socijalnaOsobina; set => socijalnaOsobina = value; }
 
-        string studentString1 = "";
-        string studentString2 = "";
-        string studentString3 = "";
-        string studentString4 = "";
-        string studentString5 = "";
-        string studentString6 = "";
-        string studentString7 = "";
+        string idText = "";
+        string imeText = "";
+        string pretestOcenaText = "";
+        string socijalnaOsobinaText = "";
+        string izbegavaStudente2Text = "";
+        string izbegavaStudente1Text = "";
+        string zeliDaRadiStudentiText = "";
 
         public Student()
         {
@@ -52,28 +52,28 @@ namespace LansaTia
                 // Each value is parsed from col first, then the same cell's raw text is stored and
                 // the post-increment moves col on.
                 ID = int.Parse(sheet.Cells[row, col].Text);
-                studentString1 = sheet.Cells[row, col++].Text;
+                idText = sheet.Cells[row, col++].Text;
 
                 Ime = sheet.Cells[row, col].Text;
-                studentString2 = sheet.Cells[row, col++].Text;
+                imeText = sheet.Cells[row, col++].Text;
 
                 // double.Parse follows the current culture's decimal separator.
                 PretestOcena = double.Parse(sheet.Cells[row, col].Text);
-                studentString3 = sheet.Cells[row, col++].Text;
+                pretestOcenaText = sheet.Cells[row, col++].Text;
 
                 SocijalnaOsobina = double.Parse(sheet.Cells[row, col].Text);
-                studentString4 = sheet.Cells[row, col++].Text;
+                socijalnaOsobinaText = sheet.Cells[row, col++].Text;
 
                 // Empty entries are dropped, so an empty cell gives an empty list and "3,,5" gives
                 // [3, 5].
                 IzbegavaStudente2 = sheet.Cells[row, col].Text.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries).Select(t => int.Parse(t)).ToList();
-                studentString5 = sheet.Cells[row, col++].Text;
+                izbegavaStudente2Text = sheet.Cells[row, col++].Text;
 
                 IzbegavaStudente1 = sheet.Cells[row, col].Text.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries).Select(t => int.Parse(t)).ToList();
-                studentString6 = sheet.Cells[row, col++].Text;
+                izbegavaStudente1Text = sheet.Cells[row, col++].Text;
 
                 ZeliDaRadiStudenti = sheet.Cells[row, col].Text.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries).Select(t => int.Parse(t)).ToList();
-                studentString7 = sheet.Cells[row, col++].Text;
+                zeliDaRadiStudentiText = sheet.Cells[row, col++].Text;
 
                 return true;
             }
@@ -90,13 +90,13 @@ namespace LansaTia
         /// </summary>
         internal void WriteResult(ExcelWorksheet ew, ref int row)
         {
-            ew.Cells[row, 1].Value = studentString1;
-            ew.Cells[row, 2].Value = studentString2;
-            ew.Cells[row, 3].Value = studentString3;
-            ew.Cells[row, 4].Value = studentString4;
-            ew.Cells[row, 5].Value = studentString5;
-            ew.Cells[row, 6].Value = studentString6;
-            ew.Cells[row, 7].Value = studentString7;
+            ew.Cells[row, 1].Value = idText;
+            ew.Cells[row, 2].Value = imeText;
+            ew.Cells[row, 3].Value = pretestOcenaText;
+            ew.Cells[row, 4].Value = socijalnaOsobinaText;
+            ew.Cells[row, 5].Value = izbegavaStudente2Text;
+            ew.Cells[row, 6].Value = izbegavaStudente1Text;
+            ew.Cells[row, 7].Value = zeliDaRadiStudentiText;
 
             row++;
         }
