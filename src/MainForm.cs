@@ -160,12 +160,12 @@ namespace LansaTia
         #endregion
 
         #region Dodatno
-        private void SetAllInputsEnabled(bool p)
+        private void SetAllInputsEnabled(bool enabled)
         {
-            buttonBrowse.Enabled = p;
-            buttonPokreniRaspodelu.Enabled = p;
-            textBoxPutanja.Enabled = p;
-            numericUpDownIterations.Enabled = p;
+            buttonBrowse.Enabled = enabled;
+            buttonPokreniRaspodelu.Enabled = enabled;
+            textBoxPutanja.Enabled = enabled;
+            numericUpDownIterations.Enabled = enabled;
         }
 
         private void StartProgresBar()
